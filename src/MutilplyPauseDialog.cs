@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses PauseDialog behaviour unchanged for multiplayer.
+/// </summary>
+public class MutilplyPauseDialog : PauseDialog
+{
+    
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SoundListener : MonoBehaviour
+{
+    [SerializeField]
+    private Sprite OnSprite, OffSprite;
+    Image soundImage;
+
+    void Awake()
+    {
+        soundImage = GetComponent<Image>();
+        // Subscribed in Awake and removed in OnDestroy, so the icon updates even while inactive.
+        Game.OnSoundChanged += new System.Action<bool>(Game_OnSoundChanged);
+    }
+
+    void OnDestroy()
+    {
+        // A new delegate for the same method still unsubscribes; delegate equality compares target
+        // and method.
+        Game.OnSoundChanged -= new System.Action<bool>(Game_OnSoundChanged);
+    }
+
+    private void Game_OnSoundChanged(bool on)
+    {
+        Debug.Log("Game_OnSoundChanged: " + on);
+        if (on)
+        {
+            soundImage.sprite = OnSprite;
+        }
+        else
+        {
+            soundImage.sprite = OffSprite;
+        }
+    }
+}
