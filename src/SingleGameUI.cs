@@ -89,6 +89,7 @@ public class SingleGameUI : MonoBehaviour
 
 	private void OnGoldButtonClicked()
 	{
+		shopDialog.Show(() => { Time.timeScale = 0; });
 	}
 
 	public void DisplayPauseDialog(bool isShow)

@@ -36,6 +36,7 @@ public class StartGameUI : MonoBehaviour
     {
         endlessButton.onClick.AddListener(OnEndlessButtonClicked);
         adventureButton.onClick.AddListener(OnAdventureButtonClicked);
+        shopButton.onClick.AddListener(() => shopDialog.Show());
 
         soundButton.onClick.AddListener(OnSoundButtonClicked);
 

@@ -16,10 +16,11 @@ public class TAGS
     public static readonly string PlayerB = "PlayerB";
     public static readonly string Enemy = "Enemy";
     /// <summary>
-    /// const, unlike the rest; WorldToUIMove defaults to the same text.
+    /// WorldToUIMove defaults to the same text.
     /// </summary>
     public const string UICoinPos = "UICoinPos";
     internal static readonly string DeadObject = "DeadObject";
     internal static readonly string Obstacle = "Obstacle";
-    internal static readonly string Star = "Star";
+    internal const string Star = "Star";
+    internal const string LoseObj = "LoseObj";
 }

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the booster buttons in the endless mode's UI.
+/// </summary>
+public class BoosterPanel : MonoBehaviour
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine.SceneManagement;
+
+public static class VScenesManager
+{
+    public static void LoadScene(string sceneName)
+    {
+        SceneManager.LoadScene(sceneName);
+    }
+}
