@@ -21,7 +21,7 @@ public static class Host
             SceneManager.sceneLoaded += (s, mode) => Scenes.Load(s.name);
         }
         SceneManager.LoadScene(scene);
-        Frames(1f / 60);
+        Frames(2f / 60);
     }
 
     /// <summary>Runs one command and gives what changed on screen (for show, the whole screen).</summary>

@@ -1,3 +1,4 @@
+using Object = UnityEngine.Object;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,12 +14,12 @@ static class Play
         PlayerPrefs.DeleteAll();
         Time.timeScale = 1;
         Host.Open(scene);
-        Host.Frames(1f / 60);
     }
 
     public static T Find<T>(string name) where T : Component
     {
-        return Object.FindObjectsOfType<T>().First(c => c.name == name);
+        return Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)
+            .SelectMany(t => t.GetComponentsInChildren<T>(true)).First(c => c.name == name);
     }
 
     public static string Text(string name) { return Find<Text>(name).text; }
