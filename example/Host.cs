@@ -12,6 +12,7 @@ public static class Host
 {
     static bool hooked;
     static readonly List<Component> fired = new List<Component>();
+    static List<Component> flyingBefore = new List<Component>();
 
     public static void Open(string scene)
     {
@@ -52,7 +53,13 @@ public static class Host
         for (int i = Math.Max(1, (int)Math.Ceiling(seconds * 60 - 1e-3)); i > 0; i--)
         {
             Time.Advance(1f / 60);
-            foreach (var arrow in Arrows().Where(Flying).Where(a => !fired.Contains(a))) fired.Add(arrow);
+            var flying = Arrows().Where(Flying).ToList();
+            foreach (var arrow in flying.Except(flyingBefore))
+            {
+                fired.Remove(arrow);
+                fired.Add(arrow);
+            }
+            flyingBefore = flying;
         }
     }
 
