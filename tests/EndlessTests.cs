@@ -34,8 +34,10 @@ public class EndlessTests
         Assert.NotEmpty(Flying(typeof(AIEnemy)));
     }
 
+    /// <summary>One item of the type as the spawner makes it, the only one in play.</summary>
     static GameObject Item(ItemType type)
     {
+        foreach (var item in Object.FindObjectsOfType<BaseItem>()) item.gameObject.SetActive(false);
         var prefabs = Build.Get<System.Collections.Generic.List<GameObject>>(Object.FindObjectOfType<ItemSpawner>(), "itemPrefabs");
         return Object.Instantiate(prefabs.First(p => p.GetComponent<BaseItem>().Type == type), new Vector3(0, 1, 0), Quaternion.identity);
     }
@@ -192,7 +194,6 @@ public class EndlessTests
         Host.Run("wait 0.2");
         var spawned = Object.FindObjectOfType<BaseItem>().transform.position;
         Assert.Equal(1, spawned.x + spawned.y, 3);
-        foreach (var item in Object.FindObjectsOfType<BaseItem>()) item.gameObject.SetActive(false);
         Item(ItemType.Ice);
         Shoot();
         Host.Run("hit item Ice");
