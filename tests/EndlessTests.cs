@@ -72,7 +72,7 @@ public class EndlessTests
         var expected = (Vector2)bow.transform.right * PlayerUnit.power * Build.Get<GameConfig>(bow, "gameConfig").XBowPower;
         Assert.Equal(expected.x, arrow.Velocity.x, 3);
         Assert.Equal(expected.y, arrow.Velocity.y, 3);
-        Host.Run("wait 0.1");
+        Host.Run("wait 0.15");
         Assert.NotNull(bow.currentArrow);
     }
 

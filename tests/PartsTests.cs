@@ -1,0 +1,371 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>The parts no scene holds, on GameObjects made as a scene would hold them.</summary>
+public class PartsTests
+{
+    [Serializable]
+    public class Profile
+    {
+        public string nick;
+        public int level;
+    }
+
+    public class Counter : DevOne.Patterns.Singleton<Counter>
+    {
+        public int inits;
+        public override void InitInAwake() { inits++; }
+    }
+
+    static GameObject Go(string name, Transform parent = null)
+    {
+        return Build.Go(name, parent);
+    }
+
+    static Button Button(string name, Transform parent) { return Build.Button(name, parent); }
+
+    static Text Text(string name, Transform parent) { return Build.Text(name, parent); }
+
+    /// <summary>A dialog on its backdrop as BaseDialog needs, made inactive first so its fields are set before it wakes.</summary>
+    static T Dialog<T>(params object[] fields) where T : Component
+    {
+        var root = Build.Hidden(Go("Root"));
+        var dialog = Build.Dialog(typeof(T).Name, root.transform);
+        var t = dialog.transform;
+        var c = Build.Add<T>(dialog, fields.Select(f => f is string s && s.StartsWith("#") ? (object)Text(s, t)
+            : f is string b && b.StartsWith("@") ? Button(b, t) : f).ToArray());
+        root.SetActive(true);
+        return c;
+    }
+
+    static void Frames(float seconds)
+    {
+        PlayerPrefs.DeleteAll();
+        Time.timeScale = 1;
+        Host.Frames(seconds);
+    }
+
+    static void Click(string name) { Play.Find<Button>(name).onClick.Invoke(); }
+
+    [Fact]
+    public void UpdateDialogShowsItsLinesAndReportsTheChoiceWithTheVersion()
+    {
+        var dialog = Dialog<UpdateDialog>("headerText", "#Header", "contentText", "#Content", "skipButton", "@Skip", "laterButton", "@Later", "updateButton", "@Update");
+        var results = new List<(UpdateDialogResult, string)>();
+        dialog.OnUpdateDialogResult += (r, v) => results.Add((r, v));
+        dialog.Show("2.0", "New", "Faster.Better.");
+        Assert.Equal("New", Play.Text("#Header"));
+        Assert.Equal("Faster\nBetter\n", Play.Text("#Content"));
+        Click("@Skip");
+        Click("@Later");
+        Click("@Update");
+        Assert.Equal(new[] { (UpdateDialogResult.SKIP, "2.0"), (UpdateDialogResult.LATER, "2.0"), (UpdateDialogResult.UPDATE, "2.0") }, results);
+    }
+
+    [Fact]
+    public void ContineDialogCountsDownReportsFalseAndShowsNoNetworkOnTheThirdPress()
+    {
+        var root = Build.Hidden(Go("Root"));
+        var dialog = Build.Dialog("ContineDialog", root.transform);
+        var t = dialog.transform;
+        var contine = Build.Add<ContineDialog>(dialog, "timeText", Text("#Time", t), "replayButton", Button("@Replay", t),
+            "continueButton", Button("@Continue", t), "noNetworkText", Text("#NoNetwork", t));
+        var results = new List<bool>();
+        contine.OnContinueResult += results.Add;
+        dialog.transform.parent.gameObject.SetActive(true);
+        root.SetActive(true);
+        Assert.Equal("5", Play.Text("#Time"));
+        Click("@Continue");
+        Click("@Continue");
+        Assert.Equal("", Play.Text("#NoNetwork"));
+        Click("@Continue");
+        Assert.Equal("Sorry! Fail Load Video At The Time!", Play.Text("#NoNetwork"));
+        Frames(2.1f);
+        Assert.Equal("3", Play.Text("#Time"));
+        Frames(4.5f);
+        Assert.Equal(new[] { false }, results);
+        contine.Show();
+        Frames(0.1f);
+        Click("@Replay");
+        Frames(0.1f);
+        Assert.Equal(new[] { false, false }, results);
+    }
+
+    [Fact]
+    public void TabsControllerShowsOnlyTheClickedTab()
+    {
+        var root = Build.Hidden(Go("Tabs"));
+        var tabs = Enumerable.Range(0, 3).Select(i => Build.Add<Tab>(Go("Tab" + i, root.transform), "TabIndex", i,
+            "openButton", Button("@Tab" + i, root.transform), "Content", Go("Content" + i, root.transform))).ToArray();
+        Build.Add<TabsController>(root, "tabs", tabs);
+        root.SetActive(true);
+        Click("@Tab1");
+        Assert.Equal(new[] { false, true, false }, tabs.Select(tab => tab.IsShow));
+        root.GetComponent<TabsController>().ShowTab(7);
+        Assert.DoesNotContain(true, tabs.Select(tab => tab.IsShow));
+    }
+
+    [Fact]
+    public void RemoteSettingsReachTheControllerAndTheManager()
+    {
+        var controller = new GameObject("Remote").AddComponent<RemoteSettingController>();
+        var manager = Build.Add<RemoteManager>(Build.Hidden(Go("RemoteManager")), "helloText", Text("#Hello", null));
+        manager.gameObject.SetActive(true);
+        RemoteSettings.Set("IsAdmobFirst", true);
+        RemoteSettings.Set("Version", "1.4.2");
+        RemoteSettings.ForceUpdate();
+        Assert.True(RemoteSettingController.Instance.IsAdmobFirst);
+        Assert.Equal(2, RemoteSettingController.Instance.countShowFull);
+        Assert.Equal("1.4.2", manager.helloText.text);
+        var duplicate = new GameObject("Duplicate").AddComponent<RemoteSettingController>();
+        Frames(1f / 60);
+        Assert.False(duplicate);
+    }
+
+    [Fact]
+    public void UpgradeControllerSavesTheLevelAndPricesTheNextOne()
+    {
+        PlayerPrefs.DeleteAll();
+        var upgrade = new GameObject("Upgrade").AddComponent<UpgradeController>();
+        upgrade.manaRegenLevel = 2;
+        Assert.Equal(2, PlayerPrefs.GetInt("ManaRegenLevel"));
+        Assert.Equal(22, upgrade.GetManaRegenSpeed());
+        Assert.Equal(900, upgrade.GetManaUpgradeCoin());
+        Assert.False(upgrade.IsManaRegenUpgradeMax());
+        upgrade.manaRegenLevel = 5;
+        upgrade.manaRegenLevel = 6;
+        Assert.Equal(5, upgrade.manaRegenLevel);
+        Assert.True(upgrade.IsManaRegenUpgradeMax());
+    }
+
+    [Fact]
+    public void SaveUtilRoundTripsAndItsDefaults()
+    {
+        PlayerPrefs.DeleteAll();
+        BraveLin.SaveUtil.SetInt("i", 4);
+        BraveLin.SaveUtil.SetString("s", "bow");
+        BraveLin.SaveUtil.SetBool("b", true);
+        BraveLin.SaveUtil.SetClass("c", new Profile { nick = "ace", level = 3 });
+        BraveLin.SaveUtil.SetList("l", new List<int> { 1, 2 });
+        Assert.Equal((4, "bow", true), (BraveLin.SaveUtil.GetInt("i"), BraveLin.SaveUtil.GetString("s"), BraveLin.SaveUtil.GetBool("b")));
+        var profile = BraveLin.SaveUtil.GetClass<Profile>("c", null);
+        Assert.Equal(("ace", 3), (profile.nick, profile.level));
+        Assert.Equal(new[] { 1, 2 }, BraveLin.SaveUtil.GetList("l", new List<int>()));
+        Assert.True(BraveLin.SaveUtil.GetBool("missing", true));
+        Assert.False(BraveLin.SaveUtil.GetBool("missing"));
+        Assert.Equal("Not a class", Assert.Throws<Exception>(() => BraveLin.SaveUtil.SetClass("v", 5)).Message);
+        var saver = new BraveLin.IntSaver { KEY = "lives", defaultValue = 3 };
+        Assert.Equal(3, saver.Value);
+        int raised = 0;
+        saver.OnValueChanged += v => raised = v;
+        saver.Value = 8;
+        Assert.Equal((8, 8), (PlayerPrefs.GetInt("lives"), raised));
+    }
+
+    [Fact]
+    public void BraveLinDispatcherPostsToItsListenersAndThrowsOnUnknownEvents()
+    {
+        var dispatcher = BraveLin.Dispatcher.Instance;
+        var got = new List<object>();
+        Action<Component, object> listener = (c, data) => got.Add(data);
+        dispatcher.RegisterListener(EventID.PlayerShoot, listener);
+        dispatcher.PostEvent(dispatcher, EventID.PlayerShoot, 7);
+        dispatcher.RemoveListener(EventID.PlayerShoot, listener);
+        dispatcher.PostEvent(dispatcher, EventID.PlayerShoot, 8);
+        Assert.Equal(new object[] { 7 }, got);
+        Assert.Equal("This UnitDeadnot register", Assert.Throws<Exception>(() => dispatcher.PostEvent(dispatcher, EventID.UnitDead, null)).Message);
+        Assert.Equal("This UnitDeadnot have a call back funtion!", Assert.Throws<Exception>(() => dispatcher.RemoveListener(EventID.UnitDead, listener)).Message);
+    }
+
+    [Fact]
+    public void GameDispatcherPostsOnlyToRegisteredIds()
+    {
+        var dispatcher = new GameObject("Dispatcher").AddComponent<Dispatcher>();
+        var got = new List<object>();
+        Action<object> listener = got.Add;
+        dispatcher.RegisterListener(EventID.ItemCollected, listener);
+        dispatcher.PostEvent(EventID.UnitDead, 1);
+        dispatcher.PostEvent(EventID.ItemCollected, 2);
+        dispatcher.RemoveListener(EventID.ItemCollected, listener);
+        dispatcher.PostEvent(EventID.ItemCollected, 3);
+        Assert.Equal(new object[] { 2 }, got);
+    }
+
+    [Fact]
+    public void DevPoolingBuildsItsPoolsThatReuseAndGrowByOne()
+    {
+        var prefab = Build.Hidden(Go("Bullet"));
+        var setup = new BraveLin.PoolSetup { prefab = prefab, InitAwake = true, InitNumber = 2 };
+        var pooling = Build.Add<BraveLin.DevPooling>(Build.Hidden(Go("Pooling")), "pools", new List<BraveLin.PoolSetup> { setup });
+        pooling.gameObject.SetActive(true);
+        Assert.Equal(2, setup.pools.Count);
+        Assert.Same(pooling, BraveLin.DevPooling.Instance);
+        var first = setup.GetObject();
+        var second = setup.GetObject();
+        Assert.Equal(2, setup.pools.Count);
+        BraveLin.PoolExtension.DePooling(first);
+        Assert.Same(first, setup.GetObject());
+        setup.GetObject();
+        Assert.Equal(3, setup.pools.Count);
+        Assert.Null(new GameObject("Config").AddComponent<BraveLin.CONFIG>().admobConfig);
+    }
+
+    [Fact]
+    public void DevOneSingletonRunsInitInAwakeOnceAndDropsCopies()
+    {
+        var first = new GameObject("First").AddComponent<Counter>();
+        var copy = new GameObject("Copy").AddComponent<Counter>();
+        Frames(1f / 60);
+        Assert.Same(first, Counter.Instance);
+        Assert.Equal(1, first.inits);
+        Assert.Equal(0, copy.inits);
+        Assert.False(copy);
+    }
+
+    [Fact]
+    public void EnumFactoryReusesInactiveInstancesAndMakesNewOnes()
+    {
+        var prefabs = Build.Hidden(Go("Prefabs")).transform;
+        var bow = Go("Bow", prefabs);
+        Build.Add<BowID>(bow, "Type", BowType.Normal);
+        var factory = Build.Add<BowFactory>(Build.Hidden(Go("Factory")), "prefabs", new[] { bow });
+        factory.gameObject.SetActive(true);
+        var a = factory.Spawn(BowType.Normal);
+        var b = factory.Spawn(BowType.Normal);
+        Assert.NotSame(a, b);
+        a.SetActive(false);
+        Assert.Same(a, factory.Spawn(BowType.Normal));
+        b.SetActive(false);
+        Assert.Same(b, factory.SpawnWithMax(BowType.Normal, 5));
+        Assert.NotSame(a, factory.SpawnWithMax(BowType.Normal, 5));
+    }
+
+    [Fact]
+    public void ArcVectorAndAngleHelpersAndTheStarChecker()
+    {
+        var arc = ArcUtil.GetLinePosion(Vector3.zero, 10, 45 * Mathf.Deg2Rad, 2, -9.81f, 1, 1);
+        Assert.Equal(3, arc.Length);
+        Assert.Equal((1f, 0.902f), (arc[1].x, (float)Math.Round(arc[1].y, 3)));
+        var left = ArcUtil.GetLinePosion(Vector3.zero, 10, 135 * Mathf.Deg2Rad, 2, -9.81f, 1, 1);
+        Assert.Equal(-1, left[1].x);
+        var turned = new Vector2(1, 0).Rotate(90);
+        Assert.Equal((0f, 1f), ((float)Math.Round(turned.x, 4), (float)Math.Round(turned.y, 4)));
+        Assert.Equal(90, Util.GetAngleFromDirection(new Vector2(1, 0), false), 3);
+        Assert.Equal(-90, Util.GetAngleFromDirection(new Vector2(1, 0), true), 3);
+        var checker = new GameObject("Checker").AddComponent<StarChecker>();
+        var star = new GameObject("Star").AddComponent<Star>();
+        Assert.False(checker.IsWin());
+        star.gameObject.SetActive(false);
+        Assert.True(checker.IsWin());
+    }
+
+    [Fact]
+    public void PopupEffectsScaleFlyFadeAndGo()
+    {
+        var head = Build.Hidden(Go("HeadShot"));
+        head.AddComponent<SpriteRenderer>();
+        head.AddComponent<HeadShotUI>();
+        head.SetActive(true);
+        head.GetComponent<HeadShotUI>().ShowEffect();
+        Assert.Equal(0.65f, head.transform.localScale.x, 3);
+        Frames(0.6f);
+        Assert.Equal(1, head.transform.localScale.x, 3);
+        Frames(1.6f);
+        Assert.False(head.activeSelf);
+        Assert.Equal(2, head.transform.position.y, 1);
+
+        var target = Go("Wallet");
+        target.transform.position = new Vector3(3, 4, 0);
+        var coin = Build.Add<MoveCoin>(Build.Hidden(Go("Coin")), "coinText", Text("#Coin", null), "Speed", 10f);
+        coin.gameObject.SetActive(true);
+        bool landed = false;
+        coin.SetCoin(5).StartMoveTo(target.transform).OnCompletion(() => landed = true);
+        Assert.Equal("5", Play.Text("#Coin"));
+        Frames(1.5f);
+        Assert.True(landed);
+        Assert.False(coin.gameObject.activeSelf);
+
+        var fade = Go("Fade");
+        Text("#Fade", fade.transform);
+        var fadeText = fade.AddComponent<FadeText>();
+        fadeText.SetText("+3");
+        Assert.Equal("+3", Play.Text("#Fade"));
+        fadeText.OnFadeDone();
+        var dialog = Build.Add<ShowEffectDialog>(Build.Hidden(Go("Popup")), "Duration", 0.5f);
+        dialog.gameObject.SetActive(true);
+        Assert.Equal(0, dialog.transform.localScale.x);
+        Build.Add<DestroyByTime>(Build.Hidden(Go("Spark")), "Time", 0.5f).gameObject.SetActive(true);
+        Frames(0.6f);
+        Assert.False(fade);
+        Assert.Equal(1, dialog.transform.localScale.x, 3);
+        Assert.Null(Object.FindObjectsOfType<DestroyByTime>().FirstOrDefault());
+    }
+
+    [Fact]
+    public void MoversFollowRotateScrollAndSwing()
+    {
+        Play.Open("Empty");
+        Build.Go("Main Camera", tag: "MainCamera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
+        Build.Go("UICoinPos", null, 960, 540, "UICoinPos");
+        var toUI = Build.Add<WorldToUIMove>(Go("ToUI"), "Speed", 0.5f);
+        toUI.transform.position = new Vector3(2, 0, 0);
+        var spin = Build.Add<RotateMove>(Go("Spin"), "angleSpeed", 90f);
+        var scroll = Go("Scroll");
+        scroll.AddComponent<MeshRenderer>();
+        Build.Add<ScrollUV>(scroll, "Speed", 2f);
+        var swing = Go("Swing").AddComponent<VerticleMove>();
+        var leader = Go("Leader");
+        var follower = Build.Add<IKFollow>(Go("Follower"), "followTarget", leader.transform);
+        leader.transform.position = new Vector3(1, 2, 0);
+        float start = Time.time;
+        Frames(1);
+        Assert.Equal(90, spin.transform.eulerAngles.z, 0);
+        Assert.Equal(2, scroll.GetComponent<MeshRenderer>().material.mainTextureOffset.x, 1);
+        Assert.Equal(Mathf.PingPong(Time.time, 3), swing.transform.position.x, 3);
+        Assert.Equal(new Vector3(1, 2, 0), follower.transform.position);
+        Assert.Equal(new Vector3(0, 0, -5), toUI.transform.position);
+        Assert.True(Time.time > start);
+    }
+
+    [Fact]
+    public void WeatherShowsOneEffectAndWindAddsToGravity()
+    {
+        var weather = Build.Hidden(Go("Weather"));
+        var effects = Enumerable.Range(0, 3).Select(i => { var p = Go("Rain" + i, weather.transform); p.AddComponent<ParticleSystem>(); return p; }).ToArray();
+        Build.Add<WeatherController>(weather, "particles", effects);
+        weather.SetActive(true);
+        Assert.Single(effects, e => e.activeSelf);
+        var wind = Go("Wind").AddComponent<WindController>();
+        wind.DelayTime = 0.5f;
+        var gravity = Physics2D.gravity;
+        Frames(1f / 60);
+        wind.StartWind();
+        Frames(0.6f);
+        Assert.Equal(gravity.x + wind.CurrentWind, Physics2D.gravity.x, 3);
+        Assert.InRange(Math.Abs(wind.CurrentWind), 1, 10);
+        wind.EndWind();
+        Physics2D.gravity = gravity;
+    }
+
+    [Fact]
+    public void XStickmanCarriesANormalBowAndArrow()
+    {
+        Play.Open("EndlessGame");
+        var prefab = Object.FindObjectOfType<MapSpawner>().ListplayerPrefab[0];
+        var stickman = Build.Hidden(Object.Instantiate(prefab));
+        Object.Destroy(stickman.GetComponent<Player>());
+        Frames(1f / 60);
+        var x = Build.Add<XStickman>(stickman, "bowHolder", stickman.GetComponentsInChildren<Transform>(true).First(t => t.name == "BowHolder"),
+            "handIk", stickman.GetComponentsInChildren<Transform>(true).First(t => t.name == "HandIk"));
+        stickman.SetActive(true);
+        var bow = stickman.GetComponentInChildren<BaseBow>();
+        Assert.Equal(BowType.Normal, bow.GetComponent<BowID>().Type);
+        Assert.Equal(ArrowType.Normal, bow.currentArrow.Type);
+    }
+}
