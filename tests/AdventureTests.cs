@@ -39,15 +39,15 @@ public class AdventureTests
         Level(1);
         var hand = Play.Find<Transform>("BowHand");
         var string0 = Play.Find<Transform>("HandIK").position;
-        Input.SetMouse(new Vector3(300, 300), true);
+        Input.SetMouse(new Vector2(300, 300), true);
         Host.Frames(1f / 60);
-        Input.SetMouse(new Vector3(100, 200), true);
+        Input.SetMouse(new Vector2(100, 200), true);
         Host.Frames(2f / 60);
         var pull = new Vector2(200, 100) * (10f / 1080);
         Assert.Equal(90 - Mathf.Atan2(pull.y, pull.x) * Mathf.Rad2Deg, hand.localEulerAngles.z, 2);
         Assert.NotEqual(string0, Play.Find<Transform>("HandIK").position);
         Assert.True(Play.Find<ArcLine>("ArcLine").gameObject.activeSelf);
-        Input.SetMouse(new Vector3(100, 200), false);
+        Input.SetMouse(new Vector2(100, 200), false);
         Host.Frames(1f / 60);
         var arrow = Object.FindObjectsOfType<Rigidbody2D>().Single(r => r.CompareTag(TAGS.Arrow) && !r.isKinematic);
         Assert.Equal(pull.magnitude * 3, arrow.velocity.magnitude, 3);

@@ -72,7 +72,6 @@ namespace UnityEngine
         Vector3[] points = new Vector3[2];
         public int positionCount { get { return points.Length; } set { Array.Resize(ref points, value); } }
         public void SetPosition(int index, Vector3 position) { points[index] = position; }
-        public Vector3 GetPosition(int index) { return points[index]; }
         public void SetPositions(Vector3[] positions) { points = (Vector3[])positions.Clone(); }
     }
 
@@ -89,7 +88,6 @@ namespace UnityEngine
         [NonSerialized] readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         [NonSerialized] public readonly List<string> triggers = new List<string>();
         public void SetInteger(string name, int value) { ints[name] = value; }
-        public int GetInteger(string name) { return ints.TryGetValue(name, out int v) ? v : 0; }
         public void SetTrigger(string name) { triggers.Add(name); }
     }
 

@@ -45,7 +45,7 @@ namespace UnityEngine.UI
         [NonSerialized] public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
-    public class Toggle : MonoBehaviour { public bool isOn; }
+    public class Toggle : MonoBehaviour { }
 }
 
 namespace UnityEngine.EventSystems
