@@ -34,7 +34,7 @@ public class MultiplyTests
         Host.Run("hit B Head");
         Assert.Equal("1", Play.Text("ScoreA"));
         Assert.Equal("0", Play.Text("ScoreB"));
-        Assert.Empty(Object.FindObjectsOfType<Player>().Where(p => p.CompareTag(TAGS.PlayerB) && !p.IsDead));
+        Assert.DoesNotContain(Object.FindObjectsOfType<Player>(), p => p.CompareTag(TAGS.PlayerB) && !p.IsDead);
         Host.Run("wait 1.5");
         Assert.Equal(2, Build.Get<int>(Unit(TAGS.PlayerB), "health"));
         Kill(DragB, "A");

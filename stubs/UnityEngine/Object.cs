@@ -442,7 +442,7 @@ namespace UnityEngine
 
         static bool Serialized(FieldInfo f, bool engine)
         {
-            if (f.IsStatic || f.IsLiteral || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
+            if (f.IsStatic || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute)) || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
             if (engine) return true;
             return !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && SerializableType(f.FieldType);
         }
