@@ -160,6 +160,8 @@ public class PartsTests
         Assert.True(BraveLin.SaveUtil.GetBool("missing", true));
         Assert.False(BraveLin.SaveUtil.GetBool("missing"));
         Assert.Equal("Not a class", Assert.Throws<Exception>(() => BraveLin.SaveUtil.SetClass("v", 5)).Message);
+        Assert.Equal(4, BraveLin.SaveUtil.GetClass("missing", 4));
+        Assert.Throws<ArgumentException>(() => BraveLin.SaveUtil.GetClass("i", 0));
         var saver = new BraveLin.IntSaver { KEY = "lives", defaultValue = 3 };
         Assert.Equal(3, saver.Value);
         int raised = 0;
