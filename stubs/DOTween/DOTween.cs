@@ -302,8 +302,7 @@ namespace DG.Tweening
             if (tween == null || tween.killed)
             {
                 var t = transform;
-                tween = animationType == AnimationType.Move
-                    ? new Tweener(t, () => t.position, v => t.position = v, endValueV3, duration)
+                tween = animationType == AnimationType.Move ? t.DOMove(endValueV3, duration)
                     : new Tweener(t, () => t.eulerAngles, v => t.eulerAngles = v, endValueV3, duration);
                 tween.SetLoops(loops, loopType).SetEase(easeType);
                 tween.isRelative = isRelative;

@@ -269,8 +269,6 @@ namespace UnityEngine
             return messages[(type, name, args)] = m;
         }
 
-        internal static bool Has(MonoBehaviour mb, string name) { return Find(mb.GetType(), name, 0) != null; }
-
         internal static object Call(MonoBehaviour mb, string name, object arg = null)
         {
             var m = Find(mb.GetType(), name, arg == null ? 0 : 1) ?? (arg != null ? Find(mb.GetType(), name, 0) : null);
@@ -379,9 +377,11 @@ namespace UnityEngine
             Time.deltaTime = frameDelta;
             Each("Update");
             foreach (var mb in Live())
+            {
                 foreach (var c in mb.routines.ToList())
                     if (!c.done && mb.gameObject.activeInHierarchy && !mb.destroyed && c.Ready) c.Step();
-            foreach (var mb in Live()) mb.routines.RemoveAll(c => c.done);
+                mb.routines.RemoveAll(c => c.done);
+            }
             EndOfFrame();
             Input.NextFrame();
         }
