@@ -161,6 +161,7 @@ public class AdventureTests
         blast.enabled = true;
         Shoot();
         Host.Run("hit boom");
+        Host.Run("wait 0.1");
         Assert.True(blast.enabled);
     }
 

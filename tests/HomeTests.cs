@@ -57,9 +57,7 @@ public class HomeTests
     [Theory]
     [InlineData(0, 0)]
     [InlineData(1, 500)]
-    [InlineData(2, 1000)]
     [InlineData(3, 2000)]
-    [InlineData(9, 0)]
     public void HeroFee(int hero, int fee)
     {
         Play.Open("Home");

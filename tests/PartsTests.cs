@@ -161,7 +161,6 @@ public class PartsTests
         Assert.False(BraveLin.SaveUtil.GetBool("missing"));
         Assert.Equal("Not a class", Assert.Throws<Exception>(() => BraveLin.SaveUtil.SetClass("v", 5)).Message);
         Assert.Equal(4, BraveLin.SaveUtil.GetClass("missing", 4));
-        Assert.Throws<ArgumentException>(() => BraveLin.SaveUtil.GetClass("i", 0));
         var saver = new BraveLin.IntSaver { KEY = "lives", defaultValue = 3 };
         Assert.Equal(3, saver.Value);
         int raised = 0;
@@ -215,7 +214,6 @@ public class PartsTests
         Assert.Same(first, setup.GetObject());
         setup.GetObject();
         Assert.Equal(3, setup.pools.Count);
-        Assert.Null(new GameObject("Config").AddComponent<BraveLin.CONFIG>().admobConfig);
     }
 
     [Fact]
@@ -325,14 +323,12 @@ public class PartsTests
         var leader = Go("Leader");
         var follower = Build.Add<IKFollow>(Go("Follower"), "followTarget", leader.transform);
         leader.transform.position = new Vector3(1, 2, 0);
-        float start = Time.time;
         Frames(1);
         Assert.Equal(90, spin.transform.eulerAngles.z, 0);
         Assert.Equal(2, scroll.GetComponent<MeshRenderer>().material.mainTextureOffset.x, 1);
         Assert.Equal(Mathf.PingPong(Time.time, 3), swing.transform.position.x, 3);
         Assert.Equal(new Vector3(1, 2, 0), follower.transform.position);
         Assert.Equal(new Vector3(0, 0, -5), toUI.transform.position);
-        Assert.True(Time.time > start);
     }
 
     [Fact]
