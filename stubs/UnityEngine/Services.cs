@@ -14,12 +14,8 @@ namespace UnityEngine
         public static int frameCount;
         internal static float fixedAccumulator;
 
-        /// <summary>Stand-in's own: advances the game by the given seconds in 1/60 s frames (one frame at least).</summary>
-        public static void Advance(float seconds)
-        {
-            int frames = Math.Max(1, (int)Math.Ceiling(seconds * 60 - 1e-3));
-            for (int i = 0; i < frames; i++) Engine.Frame(1f / 60);
-        }
+        /// <summary>Stand-in's own: runs one frame of the given seconds.</summary>
+        public static void Advance(float seconds) { Engine.Frame(seconds); }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
