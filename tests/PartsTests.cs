@@ -5,6 +5,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Build;
 using Object = UnityEngine.Object;
 
 /// <summary>The parts no scene holds, on GameObjects made as a scene would hold them.</summary>
@@ -23,32 +24,23 @@ public class PartsTests
         public override void InitInAwake() { inits++; }
     }
 
-    static GameObject Go(string name, Transform parent = null)
+    /// <summary>Each test starts on fresh saved data and normal time.</summary>
+    public PartsTests()
     {
-        return Build.Go(name, parent);
+        PlayerPrefs.DeleteAll();
+        Time.timeScale = 1;
     }
-
-    static Button Button(string name, Transform parent) { return Build.Button(name, parent); }
-
-    static Text Text(string name, Transform parent) { return Build.Text(name, parent); }
 
     /// <summary>A dialog on its backdrop as BaseDialog needs, made inactive first so its fields are set before it wakes.</summary>
     static T Dialog<T>(params object[] fields) where T : Component
     {
-        var root = Build.Hidden(Go("Root"));
+        var root = Hidden(Go("Root"));
         var dialog = Build.Dialog(typeof(T).Name, root.transform);
         var t = dialog.transform;
-        var c = Build.Add<T>(dialog, fields.Select(f => f is string s && s.StartsWith("#") ? (object)Text(s, t)
+        var c = Add<T>(dialog, fields.Select(f => f is string s && s.StartsWith("#") ? (object)Text(s, t)
             : f is string b && b.StartsWith("@") ? Button(b, t) : f).ToArray());
         root.SetActive(true);
         return c;
-    }
-
-    static void Frames(float seconds)
-    {
-        PlayerPrefs.DeleteAll();
-        Time.timeScale = 1;
-        Host.Frames(seconds);
     }
 
     static void Click(string name) { Play.Find<Button>(name).onClick.Invoke(); }
@@ -71,10 +63,10 @@ public class PartsTests
     [Fact]
     public void ContineDialogCountsDownReportsFalseAndShowsNoNetworkOnTheThirdPress()
     {
-        var root = Build.Hidden(Go("Root"));
+        var root = Hidden(Go("Root"));
         var dialog = Build.Dialog("ContineDialog", root.transform);
         var t = dialog.transform;
-        var contine = Build.Add<ContineDialog>(dialog, "timeText", Text("#Time", t), "replayButton", Button("@Replay", t),
+        var contine = Add<ContineDialog>(dialog, "timeText", Text("#Time", t), "replayButton", Button("@Replay", t),
             "continueButton", Button("@Continue", t), "noNetworkText", Text("#NoNetwork", t));
         var results = new List<bool>();
         contine.OnContinueResult += results.Add;
@@ -86,24 +78,24 @@ public class PartsTests
         Assert.Equal("", Play.Text("#NoNetwork"));
         Click("@Continue");
         Assert.Equal("Sorry! Fail Load Video At The Time!", Play.Text("#NoNetwork"));
-        Frames(2.1f);
+        Host.Frames(2.1f);
         Assert.Equal("3", Play.Text("#Time"));
-        Frames(4.5f);
+        Host.Frames(4.5f);
         Assert.Equal(new[] { false }, results);
         contine.Show();
-        Frames(0.1f);
+        Host.Frames(0.1f);
         Click("@Replay");
-        Frames(0.1f);
+        Host.Frames(0.1f);
         Assert.Equal(new[] { false, false }, results);
     }
 
     [Fact]
     public void TabsControllerShowsOnlyTheClickedTab()
     {
-        var root = Build.Hidden(Go("Tabs"));
-        var tabs = Enumerable.Range(0, 3).Select(i => Build.Add<Tab>(Go("Tab" + i, root.transform), "TabIndex", i,
+        var root = Hidden(Go("Tabs"));
+        var tabs = Enumerable.Range(0, 3).Select(i => Add<Tab>(Go("Tab" + i, root.transform), "TabIndex", i,
             "openButton", Button("@Tab" + i, root.transform), "Content", Go("Content" + i, root.transform))).ToArray();
-        Build.Add<TabsController>(root, "tabs", tabs);
+        Add<TabsController>(root, "tabs", tabs);
         root.SetActive(true);
         Click("@Tab1");
         Assert.Equal(new[] { false, true, false }, tabs.Select(tab => tab.IsShow));
@@ -115,7 +107,7 @@ public class PartsTests
     public void RemoteSettingsReachTheControllerAndTheManager()
     {
         var controller = new GameObject("Remote").AddComponent<RemoteSettingController>();
-        var manager = Build.Add<RemoteManager>(Build.Hidden(Go("RemoteManager")), "helloText", Text("#Hello", null));
+        var manager = Add<RemoteManager>(Hidden(Go("RemoteManager")), "helloText", Text("#Hello", null));
         manager.gameObject.SetActive(true);
         RemoteSettings.Set("IsAdmobFirst", true);
         RemoteSettings.Set("Version", "1.4.2");
@@ -124,14 +116,13 @@ public class PartsTests
         Assert.Equal(2, RemoteSettingController.Instance.countShowFull);
         Assert.Equal("1.4.2", manager.helloText.text);
         var duplicate = new GameObject("Duplicate").AddComponent<RemoteSettingController>();
-        Frames(1f / 60);
+        Host.Frames(1f / 60);
         Assert.False(duplicate);
     }
 
     [Fact]
     public void UpgradeControllerSavesTheLevelAndPricesTheNextOne()
     {
-        PlayerPrefs.DeleteAll();
         var upgrade = new GameObject("Upgrade").AddComponent<UpgradeController>();
         upgrade.manaRegenLevel = 2;
         Assert.Equal(2, PlayerPrefs.GetInt("ManaRegenLevel"));
@@ -147,7 +138,6 @@ public class PartsTests
     [Fact]
     public void SaveUtilRoundTripsAndItsDefaults()
     {
-        PlayerPrefs.DeleteAll();
         BraveLin.SaveUtil.SetInt("i", 4);
         BraveLin.SaveUtil.SetString("s", "bow");
         BraveLin.SaveUtil.SetBool("b", true);
@@ -201,9 +191,9 @@ public class PartsTests
     [Fact]
     public void DevPoolingBuildsItsPoolsThatReuseAndGrowByOne()
     {
-        var prefab = Build.Hidden(Go("Bullet"));
+        var prefab = Hidden(Go("Bullet"));
         var setup = new BraveLin.PoolSetup { prefab = prefab, InitAwake = true, InitNumber = 2 };
-        var pooling = Build.Add<BraveLin.DevPooling>(Build.Hidden(Go("Pooling")), "pools", new List<BraveLin.PoolSetup> { setup });
+        var pooling = Add<BraveLin.DevPooling>(Hidden(Go("Pooling")), "pools", new List<BraveLin.PoolSetup> { setup });
         pooling.gameObject.SetActive(true);
         Assert.Equal(2, setup.pools.Count);
         Assert.Same(pooling, BraveLin.DevPooling.Instance);
@@ -221,7 +211,7 @@ public class PartsTests
     {
         var first = new GameObject("First").AddComponent<Counter>();
         var copy = new GameObject("Copy").AddComponent<Counter>();
-        Frames(1f / 60);
+        Host.Frames(1f / 60);
         Assert.Same(first, Counter.Instance);
         Assert.Equal(1, first.inits);
         Assert.Equal(0, copy.inits);
@@ -231,10 +221,10 @@ public class PartsTests
     [Fact]
     public void EnumFactoryReusesInactiveInstancesAndMakesNewOnes()
     {
-        var prefabs = Build.Hidden(Go("Prefabs")).transform;
+        var prefabs = Hidden(Go("Prefabs")).transform;
         var bow = Go("Bow", prefabs);
-        Build.Add<BowID>(bow, "Type", BowType.Normal);
-        var factory = Build.Add<BowFactory>(Build.Hidden(Go("Factory")), "prefabs", new[] { bow });
+        Add<BowID>(bow, "Type", BowType.Normal);
+        var factory = Add<BowFactory>(Hidden(Go("Factory")), "prefabs", new[] { bow });
         factory.gameObject.SetActive(true);
         var a = factory.Spawn(BowType.Normal);
         var b = factory.Spawn(BowType.Normal);
@@ -268,26 +258,26 @@ public class PartsTests
     [Fact]
     public void PopupEffectsScaleFlyFadeAndGo()
     {
-        var head = Build.Hidden(Go("HeadShot"));
+        var head = Hidden(Go("HeadShot"));
         head.AddComponent<SpriteRenderer>();
         head.AddComponent<HeadShotUI>();
         head.SetActive(true);
         head.GetComponent<HeadShotUI>().ShowEffect();
         Assert.Equal(0.65f, head.transform.localScale.x, 3);
-        Frames(0.6f);
+        Host.Frames(0.6f);
         Assert.Equal(1, head.transform.localScale.x, 3);
-        Frames(1.6f);
+        Host.Frames(1.6f);
         Assert.False(head.activeSelf);
         Assert.Equal(2, head.transform.position.y, 1);
 
         var target = Go("Wallet");
         target.transform.position = new Vector3(3, 4, 0);
-        var coin = Build.Add<MoveCoin>(Build.Hidden(Go("Coin")), "coinText", Text("#Coin", null), "Speed", 10f);
+        var coin = Add<MoveCoin>(Hidden(Go("Coin")), "coinText", Text("#Coin", null), "Speed", 10f);
         coin.gameObject.SetActive(true);
         bool landed = false;
         coin.SetCoin(5).StartMoveTo(target.transform).OnCompletion(() => landed = true);
         Assert.Equal("5", Play.Text("#Coin"));
-        Frames(1.5f);
+        Host.Frames(1.5f);
         Assert.True(landed);
         Assert.False(coin.gameObject.activeSelf);
 
@@ -297,11 +287,11 @@ public class PartsTests
         fadeText.SetText("+3");
         Assert.Equal("+3", Play.Text("#Fade"));
         fadeText.OnFadeDone();
-        var dialog = Build.Add<ShowEffectDialog>(Build.Hidden(Go("Popup")), "Duration", 0.5f);
+        var dialog = Add<ShowEffectDialog>(Hidden(Go("Popup")), "Duration", 0.5f);
         dialog.gameObject.SetActive(true);
         Assert.Equal(0, dialog.transform.localScale.x);
-        Build.Add<DestroyByTime>(Build.Hidden(Go("Spark")), "Time", 0.5f).gameObject.SetActive(true);
-        Frames(0.6f);
+        Add<DestroyByTime>(Hidden(Go("Spark")), "Time", 0.5f).gameObject.SetActive(true);
+        Host.Frames(0.6f);
         Assert.False(fade);
         Assert.Equal(1, dialog.transform.localScale.x, 3);
         Assert.Null(Object.FindObjectsOfType<DestroyByTime>().FirstOrDefault());
@@ -311,19 +301,19 @@ public class PartsTests
     public void MoversFollowRotateScrollAndSwing()
     {
         Play.Open("Empty");
-        Build.Go("Main Camera", tag: "MainCamera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
-        Build.Go("UICoinPos", null, 960, 540, "UICoinPos");
-        var toUI = Build.Add<WorldToUIMove>(Go("ToUI"), "Speed", 0.5f);
+        Go("Main Camera", tag: "MainCamera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
+        Go("UICoinPos", null, 960, 540, "UICoinPos");
+        var toUI = Add<WorldToUIMove>(Go("ToUI"), "Speed", 0.5f);
         toUI.transform.position = new Vector3(2, 0, 0);
-        var spin = Build.Add<RotateMove>(Go("Spin"), "angleSpeed", 90f);
+        var spin = Add<RotateMove>(Go("Spin"), "angleSpeed", 90f);
         var scroll = Go("Scroll");
         scroll.AddComponent<MeshRenderer>();
-        Build.Add<ScrollUV>(scroll, "Speed", 2f);
+        Add<ScrollUV>(scroll, "Speed", 2f);
         var swing = Go("Swing").AddComponent<VerticleMove>();
         var leader = Go("Leader");
-        var follower = Build.Add<IKFollow>(Go("Follower"), "followTarget", leader.transform);
+        var follower = Add<IKFollow>(Go("Follower"), "followTarget", leader.transform);
         leader.transform.position = new Vector3(1, 2, 0);
-        Frames(1);
+        Host.Frames(1);
         Assert.Equal(90, spin.transform.eulerAngles.z, 0);
         Assert.Equal(2, scroll.GetComponent<MeshRenderer>().material.mainTextureOffset.x, 1);
         Assert.Equal(Mathf.PingPong(Time.time, 3), swing.transform.position.x, 3);
@@ -334,17 +324,17 @@ public class PartsTests
     [Fact]
     public void WeatherShowsOneEffectAndWindAddsToGravity()
     {
-        var weather = Build.Hidden(Go("Weather"));
+        var weather = Hidden(Go("Weather"));
         var effects = Enumerable.Range(0, 3).Select(i => { var p = Go("Rain" + i, weather.transform); p.AddComponent<ParticleSystem>(); return p; }).ToArray();
-        Build.Add<WeatherController>(weather, "particles", effects);
+        Add<WeatherController>(weather, "particles", effects);
         weather.SetActive(true);
         Assert.Single(effects, e => e.activeSelf);
         var wind = Go("Wind").AddComponent<WindController>();
         wind.DelayTime = 0.5f;
         var gravity = Physics2D.gravity;
-        Frames(1f / 60);
+        Host.Frames(1f / 60);
         wind.StartWind();
-        Frames(0.6f);
+        Host.Frames(0.6f);
         Assert.Equal(gravity.x + wind.CurrentWind, Physics2D.gravity.x, 3);
         Assert.InRange(Math.Abs(wind.CurrentWind), 1, 10);
         wind.EndWind();
@@ -356,10 +346,10 @@ public class PartsTests
     {
         Play.Open("EndlessGame");
         var prefab = Object.FindObjectOfType<MapSpawner>().ListplayerPrefab[0];
-        var stickman = Build.Hidden(Object.Instantiate(prefab));
+        var stickman = Hidden(Object.Instantiate(prefab));
         Object.Destroy(stickman.GetComponent<Player>());
-        Frames(1f / 60);
-        var x = Build.Add<XStickman>(stickman, "bowHolder", stickman.GetComponentsInChildren<Transform>(true).First(t => t.name == "BowHolder"),
+        Host.Frames(1f / 60);
+        var x = Add<XStickman>(stickman, "bowHolder", stickman.GetComponentsInChildren<Transform>(true).First(t => t.name == "BowHolder"),
             "handIk", stickman.GetComponentsInChildren<Transform>(true).First(t => t.name == "HandIk"));
         stickman.SetActive(true);
         var bow = stickman.GetComponentInChildren<BaseBow>();
