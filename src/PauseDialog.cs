@@ -16,7 +16,7 @@ public class PauseDialog : BaseDialog
 		replayButton.onClick.AddListener(OnReplayButtonClicked);
 	}
 
-	private void OnReplayButtonClicked()
+	protected virtual void OnReplayButtonClicked()
 	{
 		Time.timeScale = 1;
 		SingleGame.Instance.Replay();

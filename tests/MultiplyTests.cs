@@ -106,5 +106,14 @@ public class MultiplyTests
         Assert.Equal(0, Time.timeScale);
         Host.Run("click Resume");
         Assert.Equal(1, Time.timeScale);
+        Host.Run(DragA);
+        Host.Run("hit B Head");
+        Host.Run("click PauseButton");
+        Host.Run("click Replay");
+        Assert.Equal("Multiply", SceneManager.GetActiveScene().name);
+        Assert.Equal(1, Time.timeScale);
+        Assert.DoesNotContain("dialog:", Host.Screen());
+        Assert.Equal("0", Play.Text("ScoreA"));
+        Assert.Equal("0", Play.Text("ScoreB"));
     }
 }
