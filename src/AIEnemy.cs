@@ -113,6 +113,7 @@ public class AIEnemy : BaseUnit
             // After freezing ends the aiming loop restarts from scratch, including its initial
             // delay.
             if (CalculatShootor != null) StopCoroutine(CalculatShootor);
+            if (calculateShootingRator != null) StopCoroutine(calculateShootingRator);
             CalculatShootor = CalculateRoutine();
             StartCoroutine(CalculatShootor);
         }

@@ -118,7 +118,7 @@ public class BaseBow : MonoBehaviour
                 var arrow1 = arrowLeftObject.GetComponent<Arrow>();
                 arrow1.Reset();
                 arrow1.gameObject.layer = currentArrow.gameObject.layer;
-                // The side arrows start from the holder and keep that parent when fired, unlike
+                // The side arrows start from the holder; Arrow.Shoot unparents them, as it does
                 // the main arrow.
                 arrow1.transform.SetParent(arrowHolder);
                 Util.ResetTransform(arrow1.transform);

@@ -379,8 +379,10 @@ public abstract class BaseUnit : MonoBehaviour
         animator.enabled = false;
         isShooting = false;
         // Stops every coroutine on this unit, including the re-arm and power timers, so a frozen
-        // unit may be left without an arrow until it is re-armed some other way.
+        // unit may be left without an arrow until it is re-armed some other way, and the power
+        // effect ends with its timer.
         StopAllCoroutines();
+        IsPowing = false;
         StartCoroutine(IceRoutine());
         iceImage.DOFillAmount(1.0f, 0.5f).Play().OnComplete(() =>
         {
@@ -448,7 +450,8 @@ public abstract class BaseUnit : MonoBehaviour
         securityKeeper.transform.DOScale(2, 0.5f).SetEase(Ease.OutBounce).Play();
         securityKeeper.gameObject.SetActive(true);
         // The timer runs on the shield's own object, so StopAllCoroutines on this unit does not
-        // cut it short.
+        // cut it short; a new shield stops the older timer.
+        securityKeeper.StopAllCoroutines();
         securityKeeper.StartCoroutine(SecurityDurationRoutine(delayTime));
     }
 
@@ -502,8 +505,7 @@ public abstract class BaseUnit : MonoBehaviour
     }
     public float GetHandAngle()
     {
-        // Uses the quaternion z component, not an Euler angle.
-        return rightHand.localRotation.z - 90;
+        return rightHand.localEulerAngles.z - 90;
     }
 
     public virtual void OnDestroy()

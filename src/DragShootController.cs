@@ -181,7 +181,7 @@ public class DragShootController : MonoBehaviour
             startCircleRender.color = unShootColor;
             endCircleRender.color = unShootColor;
         }
-        // Aim preview uses start minus end, the opposite sign of the shot vector in EndDrag.
+        // Aim preview uses start minus end, the same vector that EndDrag shoots.
         OnDragMove(true, (startCircleTransform.position - endCircleTransform.position)* FixPower);
         DrawLine(startCircleTransform.position, endCircleTransform.position);
     }
@@ -193,7 +193,7 @@ public class DragShootController : MonoBehaviour
         // A release inside CanShootDistance hides the guides and fires nothing.
         if(Vector2.Distance(startCircleTransform.position, endCircleTransform.position) > CanShootDistance)
         {
-            OnDragShoot((endCircleTransform.position - startCircleTransform.position)*FixPower);
+            OnDragShoot((startCircleTransform.position - endCircleTransform.position)*FixPower);
         }
         
     }

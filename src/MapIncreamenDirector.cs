@@ -99,9 +99,9 @@ public class MapIncreamentHard : MonoBehaviour
 
     void UpdateEnemyShootSpeed(int currentWave)
     {
-        // The list is indexed by wave − 1. For example, with 5 entries, waves 1–4 use the list and
-        // wave 5 onward uses DefaultSpeed.
-        if (currentWave < waveToShootSpeed.Count)
+        // The list is indexed by wave − 1. For example, with 5 entries, waves 1–5 use the list and
+        // wave 6 onward uses DefaultSpeed.
+        if (currentWave <= waveToShootSpeed.Count)
         {
             EnemyShootSpeed = waveToShootSpeed[currentWave - 1].Speed;
         }
@@ -142,7 +142,7 @@ public class MapIncreamentHard : MonoBehaviour
     void UpdateArrowExactly(int currentWave)
     {
         float Exactly = 1;
-        if (currentWave < wavesToExactly.Count)
+        if (currentWave <= wavesToExactly.Count)
         {
             Exactly = wavesToExactly[currentWave - 1].Exactly;
         }

@@ -45,9 +45,8 @@ public class Player : BaseUnit
     private void DragController_OnDragShoot(Vector2 direction)
     {
         if (IsDead) return;
-        // Mana is spent before the shot; if Shoot then refuses, for example while frozen, the mana
-        // is still lost.
-        if (mana < priceManaToShot) return;
+        // A frozen unit cannot shoot, so it spends no mana.
+        if (IsFreeze || mana < priceManaToShot) return;
         mana -= priceManaToShot;
         Shoot(power);
     }

@@ -66,12 +66,16 @@ public class EndlessTests
         Start();
         float mana = Mana;
         var bow = PlayerUnit.GetComponentInChildren<BaseBow>();
+        Vector2 shot = default;
+        Object.FindObjectOfType<DragShootController>().OnDragShoot += d => shot = d;
         Shoot();
         var arrow = Flying(typeof(Player)).Single();
         Assert.InRange(Mana, mana - 10, mana - 9.5f);
         var expected = (Vector2)bow.transform.right * PlayerUnit.power * Build.Get<GameConfig>(bow, "gameConfig").XBowPower;
         Assert.Equal(expected.x, arrow.Velocity.x, 3);
         Assert.Equal(expected.y, arrow.Velocity.y, 3);
+        Assert.True(shot.x * arrow.Velocity.x + shot.y * arrow.Velocity.y > 0);
+        Assert.InRange(PlayerUnit.GetHandAngle(), -82, 80);
         Host.Run("wait 0.15");
         Assert.NotNull(bow.currentArrow);
     }
@@ -141,9 +145,9 @@ public class EndlessTests
         hard.UpdateWithWave(3);
         Assert.Equal((2, 2.6f, 10f), (hard.EnemyNumber, hard.EnemyShootSpeed, hard.ExactlyRadius));
         hard.UpdateWithWave(10);
-        Assert.Equal((6, 1f, 5f), (hard.EnemyNumber, hard.EnemyShootSpeed, hard.ExactlyRadius));
+        Assert.Equal((6, 1.4f, 5f), (hard.EnemyNumber, hard.EnemyShootSpeed, hard.ExactlyRadius));
         hard.UpdateWithWave(11);
-        Assert.Equal(6, hard.EnemyNumber);
+        Assert.Equal((6, 1f), (hard.EnemyNumber, hard.EnemyShootSpeed));
     }
 
     [Fact]
@@ -220,6 +224,10 @@ public class EndlessTests
         Assert.Equal(3, Flying(typeof(Player)).Count(a => a.Type == ArrowType.Power));
         Host.Run("wait 5");
         Assert.False(PlayerUnit.IsPowing);
+        PlayerUnit.TakePowerItem();
+        PlayerUnit.FreezeIce();
+        Host.Run("wait 5");
+        Assert.False(PlayerUnit.IsPowing);
         Item(ItemType.Security);
         Shoot();
         Host.Run("hit item Security");
@@ -240,6 +248,9 @@ public class EndlessTests
     {
         Start();
         PlayerUnit.TakeSecurity(5);
+        Host.Run("wait 3");
+        PlayerUnit.TakeSecurity(5);
+        Host.Run("wait 3");
         var boom = Item(ItemType.Boom);
         boom.transform.position = PlayerUnit.hipTranforms.position;
         boom.SendMessage("OnTriggerEnter2D", PlayerUnit.GetComponentInChildren<Collider2D>());
