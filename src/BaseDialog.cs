@@ -17,7 +17,7 @@ public abstract class BaseDialog : MonoBehaviour
     private Image containImage;
     private Image parentImage;
 
-    private void Awake()
+    protected virtual void Awake()
     {
         containImage = GetComponent<Image>();
         // Forced to Filled at full amount so the image looks normal until a fill is animated.

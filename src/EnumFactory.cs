@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -36,9 +37,9 @@ public class EnumFactory<T> : MonoBehaviour
     {
         foreach (var item in poolDic[type])
         {
-            // A destroyed instance stops the search, so a new instance is created instead.
+            // A destroyed instance is skipped, so the search goes on to the next one.
             if (item == null)
-                break;
+                continue;
 
             if (!item.activeInHierarchy)
             {
@@ -59,14 +60,16 @@ public class EnumFactory<T> : MonoBehaviour
     {
 
         int count = 0;
+        // Destroyed instances are dropped first, so neither the reuse nor the recycling returns one.
+        poolDic[type] = new Queue<GameObject>(poolDic[type].Where(g => g != null));
         foreach (var item in poolDic[type])
         {
             if (!item.activeInHierarchy)
             {
                 item.SetActive(true);
 
-                // Re-enqueues an item while iterating the same queue, which throws
-                // InvalidOperationException.
+                // Moves the reused item to the back of the queue, so the front stays the oldest.
+                poolDic[type] = new Queue<GameObject>(poolDic[type].Where(g => g != item));
                 poolDic[type].Enqueue(item);
                 return item;
             }

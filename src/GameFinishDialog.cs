@@ -16,8 +16,9 @@ public class GameFinishDialog : BaseDialog
     [SerializeField] private Button menuButton;
     [SerializeField] private Button replayButton;
 
-    void Awake()
+    protected override void Awake()
     {
+        base.Awake();
         menuButton.onClick.AddListener(OnMenuButtonClicked);
         replayButton.onClick.AddListener(OnReplayButtonClicked);
     }

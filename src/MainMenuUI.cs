@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Clears every saved PlayerPrefs value each time this menu wakes.
-/// </summary>
 public class MainMenuUI : MonoBehaviour {
 
 	[SerializeField] Button adventrueButton,arcadeButton;
@@ -11,7 +8,6 @@ public class MainMenuUI : MonoBehaviour {
 	void Awake () {
 		adventrueButton.onClick.AddListener (OnAdventrueButtonClicked);
 		arcadeButton.onClick.AddListener (OnArcadeButtonClicked);
-		PlayerPrefs.DeleteAll ();
 	}
 
 	void OnArcadeButtonClicked ()

@@ -34,4 +34,9 @@ public class RemoteManager : MonoBehaviour
         // Shows "111" when the remote key is absent.
         helloText.text = RemoteSettings.GetString(VersionKey, "111");
     }
+
+    void OnDestroy()
+    {
+        RemoteSettings.Updated -= RemoteSettings_Updated;
+    }
 }

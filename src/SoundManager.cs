@@ -69,7 +69,7 @@ public class SoundManager : Singleton<SoundManager>
         }
     }
 
-    void Destroy()
+    void OnDestroy()
     {
         Game.OnSoundChanged -= new System.Action<bool>(Game_OnSoundChanged);
     }

@@ -20,8 +20,9 @@ public class UpdateDialog : BaseDialog
 
     private string version = "1.0.0";
 
-    private void Awake()
+    protected override void Awake()
     {
+        base.Awake();
         skipButton.onClick.AddListener(OnSkipButtonClicked);
         laterButton.onClick.AddListener(OnLaterButtonClicked);
         updateButton.onClick.AddListener(OnUpdateButtonClicked);

@@ -20,7 +20,9 @@ public class VerticleMove : MonoBehaviour {
 
 	void Update()
 	{
-		transform.position= new Vector3(Mathf.PingPong(Time.time, 3),transform.position.y, transform.position.z);
+		y = transform.position.y + sign * Speed * Time.deltaTime;
+		if (y > HighY || y < LowY) sign = -sign;
+		transform.position= new Vector3(transform.position.x, Mathf.Clamp(y, LowY, HighY), transform.position.z);
 
 	}
 }

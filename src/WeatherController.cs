@@ -63,10 +63,9 @@ public class WeatherController : MonoBehaviour
         {
             offset = 180;
         }
-        var rotation = ps.transform.rotation;
-        // This writes a raw quaternion component, not an Euler angle.
+        var rotation = ps.transform.localEulerAngles;
         rotation.y = offset;
-        ps.transform.localRotation = rotation;
+        ps.transform.localEulerAngles = rotation;
         fol.xMultiplier = Mathf.Abs(xForce);
     }
 }

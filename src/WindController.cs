@@ -62,11 +62,12 @@ public class WindController : MonoBehaviour
     public void EndWind()
     {
         StopAllCoroutines();
+        Physics2D.gravity = new Vector2(0, Physics2D.gravity.y);
     }
 
     /// <summary>
-    /// Each step adds to Physics2D.gravity rather than replacing it, so the wind accumulates across
-    /// steps and persists after EndWind.
+    /// Each step sets the sideways part of Physics2D.gravity to the current wind, and EndWind
+    /// clears it.
     /// </summary>
     private IEnumerator WindRoutine()
     {
@@ -81,7 +82,7 @@ public class WindController : MonoBehaviour
             // in -10..-1 or 1..10.
             CurrentWind = oneOrNegativeOne * UnityEngine.Random.Range(1, WindMax);
 
-            Physics2D.gravity += new Vector2(CurrentWind, 0);
+            Physics2D.gravity = new Vector2(CurrentWind, Physics2D.gravity.y);
 
             yield return changeWait;
         }

@@ -87,6 +87,8 @@ public class MultiplyTests
         Kill(DragA, "B");
         Assert.True(Play.Shown("GameFinishDialog"));
         Assert.Equal("PLAYER 1 WIN!", Play.Text("WinInfo"));
+        Host.Run("wait 0.3");
+        Assert.Equal(150f / 255, Play.Find<Transform>("GameFinishDialog").parent.GetComponent<UnityEngine.UI.Image>().color.a, 3);
         Host.Run("click FinishReplay");
         Assert.Equal("MapSelect", SceneManager.GetActiveScene().name);
         Open();

@@ -54,6 +54,7 @@ public class PartsTests
         dialog.Show("2.0", "New", "Faster.Better.");
         Assert.Equal("New", Play.Text("#Header"));
         Assert.Equal("Faster\nBetter\n", Play.Text("#Content"));
+        Assert.Equal(Image.Type.Filled, dialog.GetComponent<Image>().type);
         Click("@Skip");
         Click("@Later");
         Click("@Update");
@@ -101,6 +102,16 @@ public class PartsTests
         Assert.Equal(new[] { false, true, false }, tabs.Select(tab => tab.IsShow));
         root.GetComponent<TabsController>().ShowTab(7);
         Assert.DoesNotContain(true, tabs.Select(tab => tab.IsShow));
+    }
+
+    [Fact]
+    public void MainMenuKeepsTheSavedData()
+    {
+        PlayerPrefs.SetInt("CurentLevel", 7);
+        var menu = Hidden(Go("MainMenu"));
+        Add<MainMenuUI>(menu, "adventrueButton", Button("@Adventure", menu.transform), "arcadeButton", Button("@Arcade", menu.transform));
+        menu.SetActive(true);
+        Assert.Equal(7, PlayerPrefs.GetInt("CurentLevel"));
     }
 
     [Fact]
@@ -200,6 +211,7 @@ public class PartsTests
         var first = setup.GetObject();
         var second = setup.GetObject();
         Assert.Equal(2, setup.pools.Count);
+        Assert.Null(first.transform.parent);
         BraveLin.PoolExtension.DePooling(first);
         Assert.Same(first, setup.GetObject());
         setup.GetObject();
@@ -233,7 +245,14 @@ public class PartsTests
         Assert.Same(a, factory.Spawn(BowType.Normal));
         b.SetActive(false);
         Assert.Same(b, factory.SpawnWithMax(BowType.Normal, 5));
-        Assert.NotSame(a, factory.SpawnWithMax(BowType.Normal, 5));
+        var c = factory.SpawnWithMax(BowType.Normal, 2);
+        Assert.NotSame(a, c);
+        Object.Destroy(a);
+        Host.Frames(1f / 60);
+        c.SetActive(false);
+        Assert.Same(c, factory.Spawn(BowType.Normal));
+        c.SetActive(false);
+        Assert.Same(c, factory.SpawnWithMax(BowType.Normal, 5));
     }
 
     [Fact]
@@ -316,9 +335,11 @@ public class PartsTests
         Host.Frames(1);
         Assert.Equal(90, spin.transform.eulerAngles.z, 0);
         Assert.Equal(2, scroll.GetComponent<MeshRenderer>().material.mainTextureOffset.x, 1);
-        Assert.Equal(Mathf.PingPong(Time.time, 3), swing.transform.position.x, 3);
+        Assert.Equal((0f, 1f), (swing.transform.position.x, (float)Math.Round(swing.transform.position.y, 1)));
         Assert.Equal(new Vector3(1, 2, 0), follower.transform.position);
         Assert.Equal(new Vector3(0, 0, -5), toUI.transform.position);
+        Host.Frames(2);
+        Assert.Equal(1, swing.transform.position.y, 1);
     }
 
     [Fact]
@@ -329,15 +350,18 @@ public class PartsTests
         Add<WeatherController>(weather, "particles", effects);
         weather.SetActive(true);
         Assert.Single(effects, e => e.activeSelf);
+        WeatherController.Instance.SetFore(-5);
+        Assert.Equal(180, effects.Single(e => e.activeSelf).transform.localEulerAngles.y, 1);
         var wind = Go("Wind").AddComponent<WindController>();
         wind.DelayTime = 0.5f;
         var gravity = Physics2D.gravity;
         Host.Frames(1f / 60);
         wind.StartWind();
-        Host.Frames(0.6f);
-        Assert.Equal(gravity.x + wind.CurrentWind, Physics2D.gravity.x, 3);
+        Host.Frames(4.6f);
+        Assert.Equal(wind.CurrentWind, Physics2D.gravity.x, 3);
         Assert.InRange(Math.Abs(wind.CurrentWind), 1, 10);
         wind.EndWind();
+        Assert.Equal(gravity, Physics2D.gravity);
         Physics2D.gravity = gravity;
     }
 

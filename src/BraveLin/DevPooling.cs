@@ -124,8 +124,7 @@ namespace BraveLin
             }
             
             gg.SetActive(true);
-            // This detaches the object's parent from its own parent, not the object itself.
-            gg.transform.parent.SetParent(null);
+            gg.transform.SetParent(null);
             return gg;
         }
     }
