@@ -30,12 +30,13 @@ public class Level40 : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Each rope break starts a new pair of tweens; only the latest pair is kept for Pause and
-	/// Resume.
+	/// The first rope break starts the pair of tweens; later breaks start no more. Both stars must
+	/// still be there, as each moves to the other's place.
 	/// </summary>
 	void Rope_OnRopeBreak ()
 	{
-		if(star1!=null)
+		Rope.OnRopeBreak -= Rope_OnRopeBreak;
+		if(star1!=null && star2!=null)
 		{
 			// The Yoyo loop with -1 repeats forever, so this tween runs until it is paused or its
 			// target is destroyed.
@@ -43,7 +44,7 @@ public class Level40 : MonoBehaviour {
 			tween1.Play ();
 		}
 
-		if(star2!=null)
+		if(star2!=null && star1!=null)
 		{
 			tween2=star2.DOMove (star1.position,MoveDuration).SetDelay(DelayMove).SetLoops (-1,LoopType.Yoyo).SetEase(easeType);
 			tween2.Play ();

@@ -58,11 +58,11 @@ public class MapUI : MonoBehaviour {
 
 	/// <summary>
 	/// Adds the bonus one coin every 0.05 s after 0.5 s, and coverCoin keeps the part not yet
-	/// added.
+	/// added, summed over every count still running.
 	/// </summary>
 	IEnumerator CoinIncreamentEffect(int coin)
 	{
-		coverCoin = coin;
+		coverCoin += coin;
 		yield return new WaitForSeconds (0.5f);
 		for(int i=0;i<coin;i++)
 		{

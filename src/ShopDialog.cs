@@ -72,8 +72,7 @@ public class ShopDialog : BaseDialog
         // Resumes normal time on close in case the shop was opened from a paused game.
         Time.timeScale = 1;
 
-        // The caller's completion is not passed on, so it is never invoked.
-        base.Hide();
+        base.Hide(completion);
         return this;
     }
 }

@@ -69,8 +69,11 @@ public class AdventureTests
         Assert.Equal(2, PlayerPrefs.GetInt("CurentLevel"));
         Host.Run("wait 2");
         Assert.Equal(20, Game.Gold);
+        UI.AddCoinBonus(10);
+        UI.AddCoinBonus(10);
         Host.Run("click WinNext");
         Assert.Equal("Level2", Scene);
+        Assert.Equal(40, Game.Gold);
         Shoot();
         Host.Run("hit star1");
         Host.Run("hit star2");
