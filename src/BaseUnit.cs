@@ -123,8 +123,8 @@ public abstract class BaseUnit : MonoBehaviour
     protected void UpdateShooting(Vector2 direction, float power)
     {
         if (IsFreeze) return;
-        bool isPlayer = this.gameObject.CompareTag(TAGS.PlayerB);
-        var angle = Util.GetAngleFromDirection(direction, isPlayer);
+        bool isPlayerB = this.gameObject.CompareTag(TAGS.PlayerB);
+        var angle = Util.GetAngleFromDirection(direction, isPlayerB);
         // Angles outside 8 to 170 are ignored, so the aim cannot fold back into or under the body.
         if (angle < 8 || angle > 170) return;
         UpdateShooting(angle, power);

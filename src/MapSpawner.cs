@@ -165,18 +165,18 @@ public class MapSpawner : MonoBehaviour
     private Vector3 GetRanDomPosLeft()
     {
         float delta = TopRight.position.x - TopLeft.position.x;
-        float posYLeft = TopLeft.position.x;
+        float posXLeft = TopLeft.position.x;
         // Left half minus a 2-unit margin, e.g. corners at x = 0 and 20 give x from 0 to 8.
-        float posx = UnityEngine.Random.Range(posYLeft, posYLeft + delta/2 - this.delta);
+        float posx = UnityEngine.Random.Range(posXLeft, posXLeft + delta/2 - this.delta);
         float posY = UnityEngine.Random.Range(BottomLeft.position.y, TopLeft.position.y);
         return new Vector3(posx, posY, 0f);
     }
     private Vector3 GetRandomPosRight()
     {
         float delta = TopRight.position.x - TopLeft.position.x;
-        float posYLeft = TopLeft.position.x;
+        float posXLeft = TopLeft.position.x;
         // Right half past a 2-unit margin, e.g. corners at x = 0 and 20 give x from 12 to 20.
-        float posx = UnityEngine.Random.Range( posYLeft + delta/2 + this.delta, posYLeft + delta);
+        float posx = UnityEngine.Random.Range( posXLeft + delta/2 + this.delta, posXLeft + delta);
         float posY = UnityEngine.Random.Range(BottomLeft.position.y,TopLeft.position.y);
         return new Vector3(posx, posY, 0f);
     }

@@ -108,9 +108,9 @@ public class MultiplyGame : MonoBehaviour
     {
         if (IsWined) { return; }
         // True means player A died, so B scores and A is respawned.
-        bool isAliveA = (bool)obj; // a dead
+        bool isDeadA = (bool)obj;
         currentMatch += 1;
-        if (isAliveA)
+        if (isDeadA)
         {
             bScore += 1;
             StartCoroutine(DelayCreateA(delayCreateTime));

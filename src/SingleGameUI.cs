@@ -66,9 +66,9 @@ public class SingleGameUI : MonoBehaviour
 		TutorialGo.transform.DOScale(0, .3f).Play();
     }
 
-    internal void ShowGameOver(bool isBest, int wave, int headShot, int skillNumber)
+    internal void ShowGameOver(bool isBest, int wave, int headShot, int killNumber)
     {
-		gameOverDialog.Show(isBest, wave, headShot, skillNumber);
+		gameOverDialog.Show(isBest, wave, headShot, killNumber);
     }
 
     private void SingleGame_OnWaveChanged(int wave)
