@@ -208,7 +208,6 @@ public abstract class BaseUnit : MonoBehaviour
 
     }
 
-    // NEW FUNCTION FOR PLACING ARROW AFTER SHOOTING
     IEnumerator rewindtor;
     /// <summary>
     /// Re-arms after each shot; while the power effect lasts, the new arrow is a Power arrow.
@@ -228,7 +227,6 @@ public abstract class BaseUnit : MonoBehaviour
         }
     }
 
-    // NEW FUNCTION FOR DAMAGDE
     void UnitCollisoinArrow(object ob)
     {
         if (IsDead) return;

@@ -23,7 +23,7 @@ public class MoreArrowDialog : MapContinueDialog
         IsCloseClicked = true;
         if (Game.Gold >= NeedGold)
         {
-            Game.Gold -= 500;
+            Game.Gold -= NeedGold;
             DisposeCounterRoutine();
             Hide();
             CallBackByCloseButton();

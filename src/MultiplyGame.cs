@@ -82,7 +82,7 @@ public class MultiplyGame : MonoBehaviour
                 break;
             case ItemType.Ice:
                 // The collector's tag decides which opponent is frozen.
-                if (unit.tag == "PlayerA")
+                if (unit.tag == TAGS.PlayerA)
                 {
                     playerB.FreezeIce();
                 }
@@ -173,7 +173,7 @@ public class MultiplyGame : MonoBehaviour
         playerA.transform.SetParent(stoneA.transform);
 
         // Places the player 3.65 units above its stone's origin.
-        playerA.transform.localPosition = new Vector3(0, 3.65f, 0);
+        playerA.transform.localPosition = new Vector3(0, MapSpawner.UnitPosY, 0);
         playerA.SetDrag(DragA);
         //move stone
         stoneA.transform.position = StartPosA.position;
@@ -191,7 +191,7 @@ public class MultiplyGame : MonoBehaviour
         stoneB = MapSpawner.Instance.CreateStone();
         stoneB.SetUnit(playerB);
         playerB.transform.SetParent(stoneB.transform);
-        playerB.transform.localPosition = new Vector3(0, 3.65f, 0);
+        playerB.transform.localPosition = new Vector3(0, MapSpawner.UnitPosY, 0);
         playerB.SetDrag(DragB);
 
         stoneB.transform.position = StartPosB.position;

@@ -107,7 +107,7 @@ public class Player : BaseUnit
         if (SingleGameUI.Instance != null)
         {
             // Ratio in 0 to 1 for the mana bar.
-            float ratio = (float)mana / MaxMana;
+            float ratio = mana / MaxMana;
             SingleGameUI.Instance.UpdateManaUI(ratio);
         }
     }

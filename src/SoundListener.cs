@@ -11,14 +11,12 @@ public class SoundListener : MonoBehaviour
     {
         soundImage = GetComponent<Image>();
         // Subscribed in Awake and removed in OnDestroy, so the icon updates even while inactive.
-        Game.OnSoundChanged += new System.Action<bool>(Game_OnSoundChanged);
+        Game.OnSoundChanged += Game_OnSoundChanged;
     }
 
     void OnDestroy()
     {
-        // A new delegate for the same method still unsubscribes; delegate equality compares target
-        // and method.
-        Game.OnSoundChanged -= new System.Action<bool>(Game_OnSoundChanged);
+        Game.OnSoundChanged -= Game_OnSoundChanged;
     }
 
     private void Game_OnSoundChanged(bool on)

@@ -41,7 +41,7 @@ public class SoundManager : Singleton<SoundManager>
             // Keys are clip names; two clips with the same name make Add throw.
             soundDic.Add(clip.name, clip);
         }
-        Game.OnSoundChanged += new System.Action<bool>(Game_OnSoundChanged);
+        Game.OnSoundChanged += Game_OnSoundChanged;
     }
 
     private void Game_OnSoundChanged(bool isOn)
@@ -71,6 +71,6 @@ public class SoundManager : Singleton<SoundManager>
 
     void OnDestroy()
     {
-        Game.OnSoundChanged -= new System.Action<bool>(Game_OnSoundChanged);
+        Game.OnSoundChanged -= Game_OnSoundChanged;
     }
 }

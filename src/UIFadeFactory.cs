@@ -37,7 +37,7 @@ public class UIFadeFactory : MonoBehaviour
     void Start()
     {
         // Looked up in Start, after every Awake, so the coin target must carry the UICoinPos tag.
-        posCoinGo = GameObject.FindGameObjectWithTag("UICoinPos");
+        posCoinGo = GameObject.FindGameObjectWithTag(TAGS.UICoinPos);
     }
 
     public void MakeMoveCoin(int coin, BaseUnit unit)

@@ -5,7 +5,7 @@ public class WorldToUIMove : MonoBehaviour
     [SerializeField]
     float Speed = 10;
     [SerializeField]
-    string TagUI = "UICoinPos";
+    string TagUI = TAGS.UICoinPos;
     GameObject uiGo;
     void Start()
     {
