@@ -38,14 +38,10 @@ public class Level40 : MonoBehaviour {
 		Rope.OnRopeBreak -= Rope_OnRopeBreak;
 		if(star1!=null && star2!=null)
 		{
-			// The Yoyo loop with -1 repeats forever, so this tween runs until it is paused or its
+			// The Yoyo loop with -1 repeats forever, so each tween runs until it is paused or its
 			// target is destroyed.
 			tween1=star1.DOMove (star2.position,MoveDuration).SetDelay(DelayMove).SetLoops (-1,LoopType.Yoyo).SetEase(easeType);
 			tween1.Play ();
-		}
-
-		if(star2!=null && star1!=null)
-		{
 			tween2=star2.DOMove (star1.position,MoveDuration).SetDelay(DelayMove).SetLoops (-1,LoopType.Yoyo).SetEase(easeType);
 			tween2.Play ();
 		}
