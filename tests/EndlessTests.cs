@@ -34,14 +34,6 @@ public class EndlessTests
         Assert.NotEmpty(Flying(typeof(AIEnemy)));
     }
 
-    /// <summary>One item of the type as the spawner makes it, the only one in play.</summary>
-    static GameObject Item(ItemType type)
-    {
-        foreach (var item in Object.FindObjectsOfType<BaseItem>()) item.gameObject.SetActive(false);
-        var prefabs = Build.Get<System.Collections.Generic.List<GameObject>>(Object.FindObjectOfType<ItemSpawner>(), "itemPrefabs");
-        return Object.Instantiate(prefabs.First(p => p.GetComponent<BaseItem>().Type == type), new Vector3(0, 1, 0), Quaternion.identity);
-    }
-
     [Fact]
     public void StartRaisesTheStoneGivesHeroHealthAndSpawnsTheFirstWaveInsideTheCorners()
     {
@@ -198,7 +190,7 @@ public class EndlessTests
         Host.Run("wait 0.2");
         var spawned = Object.FindObjectOfType<BaseItem>().transform.position;
         Assert.Equal(1, spawned.x + spawned.y, 3);
-        Item(ItemType.Ice);
+        Play.Item(ItemType.Ice);
         Shoot();
         Host.Run("hit item Ice");
         Assert.True(Build.Get<bool>(Enemy(1), "IsFreeze"));
@@ -211,12 +203,12 @@ public class EndlessTests
     {
         Start();
         PlayerUnit.TakeDamge(3);
-        Item(ItemType.Health);
+        Play.Item(ItemType.Health);
         Shoot();
         Host.Run("hit item Health");
         Assert.Equal(5, Health(PlayerUnit));
         Host.Run("wait 0.2");
-        Item(ItemType.Power);
+        Play.Item(ItemType.Power);
         Shoot();
         Host.Run("hit item Power");
         Host.Run("wait 0.2");
@@ -228,14 +220,14 @@ public class EndlessTests
         PlayerUnit.FreezeIce();
         Host.Run("wait 5");
         Assert.False(PlayerUnit.IsPowing);
-        Item(ItemType.Security);
+        Play.Item(ItemType.Security);
         Shoot();
         Host.Run("hit item Security");
         var shield = Build.Get<SecurityKeeper>(PlayerUnit, "securityKeeper").gameObject;
         Assert.True(shield.activeSelf);
         Host.Run("wait 5");
         Assert.False(shield.activeSelf);
-        var boom = Item(ItemType.Boom);
+        var boom = Play.Item(ItemType.Boom);
         boom.transform.position = Enemy(1).hipTranforms.position;
         Shoot();
         Host.Run("hit item Boom");
@@ -251,7 +243,7 @@ public class EndlessTests
         Host.Run("wait 3");
         PlayerUnit.TakeSecurity(5);
         Host.Run("wait 3");
-        var boom = Item(ItemType.Boom);
+        var boom = Play.Item(ItemType.Boom);
         boom.transform.position = PlayerUnit.hipTranforms.position;
         boom.SendMessage("OnTriggerEnter2D", PlayerUnit.GetComponentInChildren<Collider2D>());
         Assert.Equal(5, Health(PlayerUnit));

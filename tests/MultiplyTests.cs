@@ -69,8 +69,7 @@ public class MultiplyTests
     public void IceFreezesTheOpponent()
     {
         Open();
-        var prefabs = Build.Get<System.Collections.Generic.List<GameObject>>(Object.FindObjectOfType<ItemSpawner>(), "itemPrefabs");
-        Object.Instantiate(prefabs.First(p => p.GetComponent<BaseItem>().Type == ItemType.Ice));
+        Play.Item(ItemType.Ice);
         Host.Run(DragB);
         Host.Run("hit item Ice");
         Assert.True(Build.Get<bool>(Unit(TAGS.PlayerA), "IsFreeze"));

@@ -64,15 +64,10 @@ public class PartsTests
     [Fact]
     public void ContineDialogCountsDownReportsFalseAndShowsNoNetworkOnTheThirdPress()
     {
-        var root = Hidden(Go("Root"));
-        var dialog = Build.Dialog("ContineDialog", root.transform);
-        var t = dialog.transform;
-        var contine = Add<ContineDialog>(dialog, "timeText", Text("#Time", t), "replayButton", Button("@Replay", t),
-            "continueButton", Button("@Continue", t), "noNetworkText", Text("#NoNetwork", t));
+        var contine = Dialog<ContineDialog>("timeText", "#Time", "replayButton", "@Replay", "continueButton", "@Continue", "noNetworkText", "#NoNetwork");
         var results = new List<bool>();
         contine.OnContinueResult += results.Add;
-        dialog.transform.parent.gameObject.SetActive(true);
-        root.SetActive(true);
+        contine.transform.parent.gameObject.SetActive(true);
         Assert.Equal("5", Play.Text("#Time"));
         Click("@Continue");
         Click("@Continue");

@@ -25,4 +25,12 @@ static class Play
     public static string Text(string name) { return Find<Text>(name).text; }
 
     public static bool Shown(string dialog) { return Host.Screen().Contains("dialog: " + dialog); }
+
+    /// <summary>One item of the type as the spawner makes it, the only one in play.</summary>
+    public static GameObject Item(ItemType type)
+    {
+        foreach (var item in Object.FindObjectsOfType<BaseItem>()) item.gameObject.SetActive(false);
+        var prefabs = Build.Get<System.Collections.Generic.List<GameObject>>(Object.FindObjectOfType<ItemSpawner>(), "itemPrefabs");
+        return Object.Instantiate(prefabs.First(p => p.GetComponent<BaseItem>().Type == type), new Vector3(0, 1, 0), Quaternion.identity);
+    }
 }
